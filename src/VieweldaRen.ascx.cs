@@ -6,7 +6,6 @@ using DotNetNuke.Entities.Modules;
 using DotNetNuke.Entities.Modules.Actions;
 using DotNetNuke.Entities.Users;
 using DotNetNuke.Security;
-using DotNetNuke.Security.Permissions;
 using DotNetNuke.Services.Localization;
 using System.Web;
 using System.Threading;

@@ -18,7 +18,6 @@ namespace DotNetNuke.Modules.eldaRen
     using DotNetNuke.Services.Exceptions;
     using DotNetNuke.Services.FileSystem;
     using DotNetNuke.Services.Localization;
-    using DotNetNuke.UI.Utilities;
     using DotNetNuke.Framework;
     using DotNetNuke.UI.UserControls;
 
