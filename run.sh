@@ -15,7 +15,7 @@ layout() {
     rm -rf site
     mkdir -p site/bin site/Portals/0 site/DesktopModules/jalneVo
     cp src/bin/Debug/net48/*.dll site/bin/
-    cp -r src/*.ascx src/eldaRen.dnn src/App_LocalResources src/OriginalVideo stubs/*.exe site/DesktopModules/jalneVo/
+    cp -r src/*.ascx src/eldaRen.dnn src/App_LocalResources src/OriginalVideo src/Js src/RatingStars stubs/*.exe stubs/FlowPlayer site/DesktopModules/jalneVo/
     cp example/Default.aspx example/web.config site/
     cat > site/nginx.conf <<CONF
 pid $PWD/site/nginx.pid;
@@ -61,7 +61,7 @@ if [ "$1" = start ]; then
     echo "The example site runs at http://127.0.0.1:$PORT/Default.aspx (Ctrl+C stops it)"
     wait
 else
-    python3 -m smtpd -n -c DebuggingServer 127.0.0.1:2525 > site/mail.log &
+    python3 -u -m smtpd -n -c DebuggingServer 127.0.0.1:2525 > site/mail.log &
     serve
     SITE_URL="http://127.0.0.1:$PORT/" MAIL_LOG="$PWD/site/mail.log" dotnet test eldaRen.slnx --no-build
 fi

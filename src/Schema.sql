@@ -38,7 +38,7 @@ CREATE OR REPLACE PROCEDURE AddmfsVideoComments(p_ModuleID INT, p_UserName VARCH
     VALUES (p_ModuleID, p_UserName, p_Comments, p_IP, p_VideoName, p_VideoSource, p_EmailID, NOW());
 
 CREATE OR REPLACE PROCEDURE GetmfsVideoComments(p_ModuleID INT, p_VideoName VARCHAR(255))
-    SELECT ID, UserName, EmailID, Comments, PostedDate, IP FROM zalnebexVideoComments
+    SELECT ID, UserName, EmailID, Comments, PostedDate FROM zalnebexVideoComments
     WHERE ModuleID = p_ModuleID AND VideoName = p_VideoName ORDER BY ID;
 
 CREATE OR REPLACE PROCEDURE DeletemfsVideoComments(p_ModuleID INT, p_ID INT)

@@ -375,11 +375,11 @@ namespace DotNetNuke.Modules.eldaRen
                             pnlStar.Controls.Add(img);
                         }
                     }
-                    else
-                    {
-                        this.trViewRate.Visible = false;
-                        this.trViewRateCount.Visible = false;
-                    }
+                }
+                else
+                {
+                    this.trViewRate.Visible = false;
+                    this.trViewRateCount.Visible = false;
                 }
             }
             catch (Exception ex)

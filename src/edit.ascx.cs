@@ -168,7 +168,11 @@ namespace DotNetNuke.Modules.eldaRen
                         objMod.UpdateModuleSetting(ModuleId, "hdFlag", "OFF");
                     //Thumbnail
                     objMod.UpdateModuleSetting(ModuleId, "thumbnail", txtThumbnail.Url.ToString());
-                    if (txtThumbnail.Url.Contains("FileID="))
+                    if (txtThumbnail.Url.Contains("http://"))
+                    {
+                        objMod.UpdateModuleSetting(ModuleId, "thumbnailView", txtThumbnail.Url.ToString());
+                    }
+                    else if (txtThumbnail.Url.Contains("FileID="))
                     {
                         fileID = Convert.ToInt32(txtThumbnail.Url.Substring(7));
                         objFile = objFileCont.GetFileById(fileID, PortalId);

@@ -95,9 +95,7 @@ namespace DotNetNuke.Modules.eldaRen.Controller
         /// <returns></returns>
         public int GetmfsVideoRatingVotes(zalnebexVideoRating_Entity objmfsVideoRating)
         {
-            // Convert.ToInt16 throws OverflowException once the count passes 32767, even though
-            // the provider returns an int.
-            return Convert.ToInt16(eldaRen_DataProvider.Instance().GetmfsVideoRatingVotes(objmfsVideoRating.ModuleId,objmfsVideoRating.VideoName));
+            return Convert.ToInt32(eldaRen_DataProvider.Instance().GetmfsVideoRatingVotes(objmfsVideoRating.ModuleId,objmfsVideoRating.VideoName));
         }
 
         /// <summary>
@@ -149,6 +147,9 @@ namespace DotNetNuke.Modules.eldaRen.Controller
         public SearchItemInfoCollection GetSearchItems(ModuleInfo ModInfo)
         {
             SearchItemInfoCollection SearchItemCollection = new SearchItemInfoCollection();
+            // The indexer creates this instance without a module: hand it the one being indexed, so
+            // Settings and ModuleId below are that module's.
+            ModuleConfiguration = ModInfo;
 
             eldaRen_Controller objeldaRenController = new eldaRen_Controller();
 
@@ -160,9 +161,9 @@ namespace DotNetNuke.Modules.eldaRen.Controller
             // Turns the semicolon-separated tag list into one tag per line, e.g. "a;b" becomes
             // "a\nb".
             Tag = Tag.Replace(";" , "\n");
-            // The title, description and body are fixed strings; the values read above only supply
-            // the date, and ModuleId comes from this instance.
-            SearchItemInfo SearchItem = new SearchItemInfo("Search Title", "test video", 4, ModifiedDateTime, ModuleId, "", "test video", "", Null.NullInteger);
+            // The title and description are the video's name and the body its tags; ModuleId comes
+            // from the module handed in.
+            SearchItemInfo SearchItem = new SearchItemInfo(VideoName, VideoName, 4, ModifiedDateTime, ModuleId, "", Tag, "", Null.NullInteger);
 
             SearchItemCollection.Add(SearchItem);
             

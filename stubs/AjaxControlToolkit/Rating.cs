@@ -62,6 +62,7 @@ namespace AjaxControlToolkit
 
         public void RaisePostBackEvent(string eventArgument)
         {
+            Page.ClientScript.ValidateEvent(UniqueID, eventArgument);
             if (ReadOnly)
                 return;
             CurrentRating = int.Parse(eventArgument);

@@ -29,7 +29,13 @@ namespace DotNetNuke.Modules.eldaRen.Tests
             return Read(client.GetAsync(path).Result);
         }
 
-        /// <summary>Posts the current page back as a browser does, with the event target and the fields given.</summary>
+        public byte[] Download(string path)
+        {
+            return client.GetByteArrayAsync(path).Result;
+        }
+
+        /// <summary>Posts the current page back as a browser does, with the event target and the fields given as name, value pairs;
+        /// with a field __ASYNCPOST, as the UpdatePanel's partial post-back.</summary>
         public string Post(string eventTarget, params string[] fields)
         {
             MultipartFormDataContent form = new MultipartFormDataContent();
@@ -43,7 +49,10 @@ namespace DotNetNuke.Modules.eldaRen.Tests
                 form.Add(new StringContent(value.Value), value.Key);
             if (upload != null)
                 form.Add(upload, "edit.ascx$txtFileUpload", uploadName);
-            return Read(client.PostAsync(Url, form).Result);
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, Url) { Content = form };
+            if (values.ContainsKey("__ASYNCPOST"))
+                request.Headers.Add("X-MicrosoftAjax", "Delta=true");
+            return Read(client.SendAsync(request).Result);
         }
 
         /// <summary>Uploads a file with the edit screen's Upload button.</summary>
@@ -70,15 +79,20 @@ namespace DotNetNuke.Modules.eldaRen.Tests
             return Page;
         }
 
-        /// <summary>Saves the video settings through the edit screen as an administrator; fields are (name without prefix, value) pairs.</summary>
-        public static Site SaveVideo(params string[] fields)
+        /// <summary>Saves a settings screen (ctl, the control's file name) as an administrator; fields are (name without prefix, value) pairs.</summary>
+        public static Site Save(string ctl, string control, params string[] fields)
         {
-            Site admin = new Site("admin", "EditVideoModule");
+            Site admin = new Site("admin", ctl);
             string[] named = new string[fields.Length];
             for (int i = 0; i < fields.Length; i++)
-                named[i] = i % 2 == 0 ? "edit.ascx$" + fields[i] : fields[i];
-            admin.Post("edit.ascx$cmdSave", named);
+                named[i] = i % 2 == 0 ? control + "$" + fields[i] : fields[i];
+            admin.Post(control + "$cmdSave", named);
             return admin;
+        }
+
+        public static Site SaveVideo(params string[] fields)
+        {
+            return Save("EditVideoModule", "edit.ascx", fields);
         }
     }
 }
