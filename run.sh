@@ -19,7 +19,7 @@ layout() {
     cp example/Default.aspx example/web.config site/
     cat > site/nginx.conf <<CONF
 pid $PWD/site/nginx.pid;
-error_log stderr;
+error_log $PWD/site/nginx.log;
 events {}
 http {
     include /etc/nginx/mime.types;
