@@ -402,12 +402,9 @@ namespace DotNetNuke.Modules.eldaRen
             {
                 return true;//every one
             }
-            else if (vRoles.IndexOf("-3") > -1)
+            else if (vRoles.IndexOf("-3") > -1 && UserInfo.UserID == -1)
             {
-                if (UserInfo.UserID == -1)
-                    return true;//unauthenticated only
-                else
-                    return false;
+                return true;//unauthenticated users
             }
             else
             {
@@ -417,7 +414,7 @@ namespace DotNetNuke.Modules.eldaRen
                 DotNetNuke.Security.Roles.RoleController vRoleController = new DotNetNuke.Security.Roles.RoleController();
                 foreach (string vRoleid in vRolesVector)
                 {
-                    if (vRoleid != string.Empty)
+                    if (vRoleid != string.Empty && vRoleid != "-3")
                     {
                         vRoleinfo = vRoleController.GetRole(int.Parse(vRoleid), this.PortalId);
                         vRoleText.Append(vRoleinfo.RoleName);
@@ -444,12 +441,9 @@ namespace DotNetNuke.Modules.eldaRen
             {
                 return true;//every one
             }
-            else if (vRoles.IndexOf("-3") > -1)
+            else if (vRoles.IndexOf("-3") > -1 && UserInfo.UserID == -1)
             {
-                if (UserInfo.UserID == -1)
-                    return true;//unauthenticated only
-                else
-                    return false;
+                return true;//unauthenticated users
             }
             else
             {
@@ -459,7 +453,7 @@ namespace DotNetNuke.Modules.eldaRen
                 DotNetNuke.Security.Roles.RoleController vRoleController = new DotNetNuke.Security.Roles.RoleController();
                 foreach (string vRoleid in vRolesVector)
                 {
-                    if (vRoleid != string.Empty)
+                    if (vRoleid != string.Empty && vRoleid != "-3")
                     {
                         vRoleinfo = vRoleController.GetRole(int.Parse(vRoleid), this.PortalId);
                         vRoleText.Append(vRoleinfo.RoleName);
@@ -513,12 +507,9 @@ namespace DotNetNuke.Modules.eldaRen
             {
                 return true;//every one
             }
-            else if (vRoles.IndexOf("-3") > -1)
+            else if (vRoles.IndexOf("-3") > -1 && UserInfo.UserID == -1)
             {
-                if (UserInfo.UserID == -1)
-                    return true;//unauthenticated only
-                else
-                    return false;
+                return true;//unauthenticated users
             }
             else
             {
@@ -528,7 +519,7 @@ namespace DotNetNuke.Modules.eldaRen
                 DotNetNuke.Security.Roles.RoleController vRoleController = new DotNetNuke.Security.Roles.RoleController();
                 foreach (string vRoleid in vRolesVector)
                 {
-                    if (vRoleid != string.Empty)
+                    if (vRoleid != string.Empty && vRoleid != "-3")
                     {
                         vRoleinfo = vRoleController.GetRole(int.Parse(vRoleid), this.PortalId);
                         vRoleText.Append(vRoleinfo.RoleName);
@@ -554,12 +545,9 @@ namespace DotNetNuke.Modules.eldaRen
             {
                 return true;//every one
             }
-            else if (vRoles.IndexOf("-3") > -1)
+            else if (vRoles.IndexOf("-3") > -1 && UserInfo.UserID == -1)
             {
-                if (UserInfo.UserID == -1)
-                    return true;//unauthenticated only
-                else
-                    return false;
+                return true;//unauthenticated users
             }
             else
             {
@@ -569,7 +557,7 @@ namespace DotNetNuke.Modules.eldaRen
                 DotNetNuke.Security.Roles.RoleController vRoleController = new DotNetNuke.Security.Roles.RoleController();
                 foreach (string vRoleid in vRolesVector)
                 {
-                    if (vRoleid != string.Empty)
+                    if (vRoleid != string.Empty && vRoleid != "-3")
                     {
                         vRoleinfo = vRoleController.GetRole(int.Parse(vRoleid), this.PortalId);
                         vRoleText.Append(vRoleinfo.RoleName);

@@ -136,7 +136,7 @@ namespace DotNetNuke.Modules.eldaRen
 
                     //Standard Version
                     objMod.UpdateModuleSetting(ModuleId, "videoSource", txtVideoSource.Url.ToString());
-                    if (txtVideoSource.Url.Contains("http://"))
+                    if (txtVideoSource.Url.Contains("http://") || txtVideoSource.Url.Contains("https://"))
                     {
                         objMod.UpdateModuleSetting(ModuleId, "videoSourceView", txtVideoSource.Url.ToString());
                     }
@@ -150,7 +150,7 @@ namespace DotNetNuke.Modules.eldaRen
                     }
                     //HD Video
                     objMod.UpdateModuleSetting(ModuleId, "hdVideoSource", txtHDVideoSource.Url.ToString());
-                    if (txtHDVideoSource.Url.Contains("http://"))
+                    if (txtHDVideoSource.Url.Contains("http://") || txtHDVideoSource.Url.Contains("https://"))
                     {
                         objMod.UpdateModuleSetting(ModuleId, "hdVideoSourceView", txtHDVideoSource.Url.ToString());
                     }
@@ -168,7 +168,7 @@ namespace DotNetNuke.Modules.eldaRen
                         objMod.UpdateModuleSetting(ModuleId, "hdFlag", "OFF");
                     //Thumbnail
                     objMod.UpdateModuleSetting(ModuleId, "thumbnail", txtThumbnail.Url.ToString());
-                    if (txtThumbnail.Url.Contains("http://"))
+                    if (txtThumbnail.Url.Contains("http://") || txtThumbnail.Url.Contains("https://"))
                     {
                         objMod.UpdateModuleSetting(ModuleId, "thumbnailView", txtThumbnail.Url.ToString());
                     }
@@ -293,9 +293,16 @@ namespace DotNetNuke.Modules.eldaRen
 
                     txtFileUpload.SaveAs(fileSourcePath);
                 }
-                else
+                else if (!new string[] { ".avi", ".mpg", ".mpeg", ".mp4", ".m4v", ".mov", ".wmv", ".asf", ".3gp", ".mkv", ".webm", ".ogv" }.Contains(uploadExtension, StringComparer.OrdinalIgnoreCase))
                 {
-                    ReturnVideo(txtFileUpload.FileName.ToString());
+                    // OriginalVideo/ lies under the web root: only video files are kept there for the conversion.
+                    ulError.InnerHtml = "<li>Please upload a video file.</li>";
+                    return;
+                }
+                else if (!ReturnVideo(txtFileUpload.FileName.ToString()))
+                {
+                    ulError.InnerHtml = "<li>The video could not be saved.</li>";
+                    return;
                 }
 
                 Response.Redirect(EditUrl("EditVideoModule"));
@@ -312,7 +319,7 @@ namespace DotNetNuke.Modules.eldaRen
             string sourcePath1 = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/");
             string destPath1 = Server.MapPath(PortalSettings.HomeDirectory);
             string fileSourcePath = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/" + fileName);
-            string fileDestPath = Server.MapPath(PortalSettings.HomeDirectory + fileName.Remove(fileName.IndexOf(".")) + ".flv");
+            string fileDestPath = Server.MapPath(PortalSettings.HomeDirectory + fileName.Remove(fileName.LastIndexOf(".")) + ".flv");
 
             while (File.Exists(fileDestPath))
             {
@@ -322,7 +329,7 @@ namespace DotNetNuke.Modules.eldaRen
                 string destName2 = fileName.Substring(fileLastPos + 1);
                 fileName = destName + tmp + "." + destName2;
                 fileSourcePath = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/"+ fileName);
-                fileDestPath = Server.MapPath(PortalSettings.HomeDirectory + fileName.Remove(fileName.IndexOf(".")) + ".flv");
+                fileDestPath = Server.MapPath(PortalSettings.HomeDirectory + fileName.Remove(fileName.LastIndexOf(".")) + ".flv");
             }
 
             // Delete all the files in the original Video folder before uploading new file.
@@ -358,10 +365,10 @@ namespace DotNetNuke.Modules.eldaRen
             while (savedBytes != actualBytes) { 
             }
 
-            string arguments = " -i " + "\"" + sourcePath1 + "\\" + fileName + "\"" + " " + "\"" + destPath1 + "\\" + fileName.Remove(fileName.IndexOf(".")) + ".flv" + "\"";
+            string arguments = " -i " + "\"" + sourcePath1 + "\\" + fileName + "\"" + " " + "\"" + destPath1 + "\\" + fileName.Remove(fileName.LastIndexOf(".")) + ".flv" + "\"";
             ConvertNow(arguments);
 
-            string arguments2 = " -U " + "\"" + destPath1 + "\\" + fileName.Remove(fileName.IndexOf(".")) + ".flv" + "\"";
+            string arguments2 = " -U " + "\"" + destPath1 + "\\" + fileName.Remove(fileName.LastIndexOf(".")) + ".flv" + "\"";
             ConvertStreamNow(arguments2);
 
             return true;
@@ -405,6 +412,8 @@ namespace DotNetNuke.Modules.eldaRen
             
             while (!p2.HasExited)
             { }
+
+            p2.Close();
         }
     
         /// <summary>

@@ -46,14 +46,19 @@ namespace DotNetNuke.Modules.eldaRen.Tests
             admin.Upload(name + ".flv", Encoding.ASCII.GetBytes("FLV upload"));
             Assert.Contains(">" + name + "1.flv<", admin.Page);
 
-            string avi = Path.Combine(Path.GetTempPath(), name + "v.avi");
-            Process.Start(new ProcessStartInfo("ffmpeg", "-loglevel error -y -f lavfi -i testsrc=duration=1:size=64x48:rate=5 " + avi) { UseShellExecute = false }).WaitForExit();
-            admin.Upload(name + "v.avi", File.ReadAllBytes(avi));
-            Assert.Equal("FLV", Encoding.ASCII.GetString(admin.Download("Portals/0/" + name + "v.flv"), 0, 3));
+            // Only video files go to OriginalVideo/ for the conversion.
+            Assert.Contains("<li>Please upload a video file.</li>", admin.Upload(name + ".txt", Encoding.ASCII.GetBytes("notes")));
+            Assert.ThrowsAny<Exception>(() => admin.Download("DesktopModules/jalneVo/OriginalVideo/" + name + ".txt"));
 
-            string fileId = Regex.Match(admin.Page, "value=\"(FileID=\\d+)\">" + name + "v.flv<").Groups[1].Value;
+            // name.flv is taken: the converted name.v.avi keeps its whole name.
+            string avi = Path.Combine(Path.GetTempPath(), name + ".v.avi");
+            Process.Start(new ProcessStartInfo("ffmpeg", "-loglevel error -y -f lavfi -i testsrc=duration=1:size=64x48:rate=5 " + avi) { UseShellExecute = false }).WaitForExit();
+            admin.Upload(name + ".v.avi", File.ReadAllBytes(avi));
+            Assert.Equal("FLV", Encoding.ASCII.GetString(admin.Download("Portals/0/" + name + ".v.flv"), 0, 3));
+
+            string fileId = Regex.Match(admin.Page, "value=\"(FileID=\\d+)\">" + name + ".v.flv<").Groups[1].Value;
             Site.SaveVideo("txtVideoSource$link", "", "txtVideoSource$file", fileId, "txtVideoName", "Clip");
-            Assert.Contains("{ url:'/Portals/0/" + name + "v.flv'", new Site(null).Page);
+            Assert.Contains("{ url:'/Portals/0/" + name + ".v.flv'", new Site(null).Page);
         }
 
         [Fact]

@@ -47,16 +47,16 @@ namespace DotNetNuke.Modules.eldaRen.Tests
         public void PlayerScriptCarriesTheSettings()
         {
             Site.SaveVideo("txtVideoSource$link", Video, "txtVideoName", "Clip", "txtWidth", "320", "txtHeight", "", "cboAutoStart", "true", "cboBuffering", "false", "cboStreaming", "true", "cboRepeat", "true",
-                "chkSelHd", "on", "txtHDVideoSource$link", "http://127.0.0.1/hd.flv", "txtThumbnail$link", "http://127.0.0.1/thumb.jpg", "txtVideoDesc$text", "<b>About</b>");
+                "chkSelHd", "on", "txtHDVideoSource$link", "https://127.0.0.1/hd.flv", "txtThumbnail$link", "https://127.0.0.1/thumb.jpg", "txtVideoDesc$text", "<b>About</b>");
             string view = new Site(null).Page;
-            foreach (string part in new[] { "width:320px;height:400px;", "provider: 'pseudo'", "autoPlay:true", "autoBuffering:false", "{ url:'http://127.0.0.1/thumb.jpg', autoPlay:true",
-                "{ url:'" + Video + "',onBeforeFinish", ",{ url:'http://127.0.0.1/hd.flv',onBeforeFinish", "value=\"HD ON\"", "<b>About</b>" })
+            foreach (string part in new[] { "width:320px;height:400px;", "provider: 'pseudo'", "autoPlay:true", "autoBuffering:false", "{ url:'https://127.0.0.1/thumb.jpg', autoPlay:true",
+                "{ url:'" + Video + "',onBeforeFinish", ",{ url:'https://127.0.0.1/hd.flv',onBeforeFinish", "value=\"HD ON\"", "<b>About</b>" })
                 Assert.Contains(part, view);
 
             // No HD file sets hdFlag OFF; an automatic thumbnail leaves the thumbnail clip out.
-            Site.SaveVideo("txtVideoSource$link", Video, "txtVideoName", "Clip", "chkSelHd", "on", "txtHDVideoSource$link", "", "chkAutoThumbnail", "on", "txtThumbnail$link", "http://127.0.0.1/thumb.jpg");
+            Site.SaveVideo("txtVideoSource$link", "https://127.0.0.1/clip.flv", "txtVideoName", "Clip", "chkSelHd", "on", "txtHDVideoSource$link", "", "chkAutoThumbnail", "on", "txtThumbnail$link", "http://127.0.0.1/thumb.jpg");
             view = new Site(null).Page;
-            Assert.Contains("{ url:'" + Video + "'", view);
+            Assert.Contains("{ url:'https://127.0.0.1/clip.flv'", view);
             Assert.DoesNotContain("hd.flv", view);
             Assert.DoesNotContain("HD ON", view);
             Assert.DoesNotContain("thumb.jpg", view);
@@ -100,10 +100,11 @@ namespace DotNetNuke.Modules.eldaRen.Tests
         public void RoleRulesDecideWhoSeesTheRating()
         {
             Site.SaveVideo("txtVideoSource$link", Video, "txtVideoName", "Clip");
-            foreach (var rule in new[] { new { Box = 3, Role = "-1", Anonymous = true, User = true }, new { Box = 4, Role = "-3", Anonymous = true, User = false },
-                new { Box = 1, Role = "1", Anonymous = false, User = true }, new { Box = 2, Role = "2", Anonymous = false, User = false } })
+            foreach (var rule in new[] { new { Boxes = new[] { "chkViewRolesList$3", "-1" }, Anonymous = true, User = true }, new { Boxes = new[] { "chkViewRolesList$4", "-3" }, Anonymous = true, User = false },
+                new { Boxes = new[] { "chkViewRolesList$1", "1" }, Anonymous = false, User = true }, new { Boxes = new[] { "chkViewRolesList$2", "2" }, Anonymous = false, User = false },
+                new { Boxes = new[] { "chkViewRolesList$4", "-3", "chkViewRolesList$1", "1" }, Anonymous = true, User = true } })
             {
-                Site.Save("EditRating", "edit.3.ascx", "chkViewRolesList$" + rule.Box, rule.Role);
+                Site.Save("EditRating", "edit.3.ascx", rule.Boxes);
                 Assert.Equal(rule.Anonymous, new Site(null).Page.Contains("_trViewRate\""));
                 Assert.Equal(rule.User, new Site("user").Page.Contains("_trViewRate\""));
                 Assert.Contains("_trViewRate\"", new Site("admin").Page);
