@@ -62,7 +62,7 @@ namespace DotNetNuke.Modules.eldaRen
         /// </summary>
         protected void btnPostComment_Click(System.Object sender, System.EventArgs e)
         {
-            if (this.txtComments.Value == "Add Comments..." || this.txtComments.Value == "" || this.txtComments.Value.ToString().Trim() == string.Empty)
+            if (this.txtComments.Value == "Add Comments..." || this.txtComments.Value == "" || this.txtComments.Value.Trim() == string.Empty)
             { }
             else
             {
@@ -73,7 +73,7 @@ namespace DotNetNuke.Modules.eldaRen
                         Entity.zalnebexVideoComments_Entity objmfsVideoCommentsEntity = new Entity.zalnebexVideoComments_Entity();
                         Controller.eldaRen_Controller objmfsVideoCommentsController = new Controller.eldaRen_Controller();
                         objmfsVideoCommentsEntity.ModuleId = ModuleId;
-                        objmfsVideoCommentsEntity.IP = Request.UserHostAddress.ToString();
+                        objmfsVideoCommentsEntity.IP = Request.UserHostAddress;
                         if (UserInfo.Username == string.Empty || UserInfo.Username == null)
                             objmfsVideoCommentsEntity.UserName = "Anonymous User";
                         else
@@ -84,7 +84,7 @@ namespace DotNetNuke.Modules.eldaRen
                             objmfsVideoCommentsEntity.EmailID = UserInfo.Email;
                         objmfsVideoCommentsEntity.VideoName = Convert.ToString(Settings["videoName"]);
                         objmfsVideoCommentsEntity.VideoSource = Convert.ToString(Settings["videoSource"]);
-                        objmfsVideoCommentsEntity.Comments = txtComments.Value.ToString();
+                        objmfsVideoCommentsEntity.Comments = txtComments.Value;
                         objmfsVideoCommentsController.AddmfsVideoComments(objmfsVideoCommentsEntity);
                         DisplayComments();
                         if (Convert.ToBoolean(Settings["sendEmail"]))
@@ -96,7 +96,7 @@ namespace DotNetNuke.Modules.eldaRen
                             strHostEmail = DotNetNuke.Entities.Host.HostSettings.GetHostSetting("HostEmail");
                             strUserEmail = UserInfo.Email;
                             System.Threading.Thread.Sleep(2000);
-                            ThreadStart threadDelegate = (ThreadStart)delegate()
+                            ThreadStart threadDelegate = delegate()
                             {
                                 sendEmail(strMsgBody, strAdminEmail, strUserEmail, strHostEmail);
                             };
@@ -169,7 +169,7 @@ namespace DotNetNuke.Modules.eldaRen
 
                     objmfsVideoRatingEntity.ModuleId = ModuleId;
                     objmfsVideoRatingEntity.VideoName = Convert.ToString(Settings["videoName"]);
-                    objmfsVideoRatingEntity.IP = Request.UserHostAddress.ToString();
+                    objmfsVideoRatingEntity.IP = Request.UserHostAddress;
                    
                     objmfsVideoRatingEntity.Rate = Convert.ToInt32(ratVideo.CurrentRating);
                     if (UserInfo.UserID.ToString() == string.Empty || UserInfo.UserID.ToString() == null)
@@ -330,8 +330,8 @@ namespace DotNetNuke.Modules.eldaRen
                     objmfsVideoRatingEntity.VideoName = Convert.ToString(Settings["videoName"]);
                     lblVotesCount.Text = objmfsVideoRatingController.GetmfsVideoRatingVotes(objmfsVideoRatingEntity).ToString();
                     pnlStar.Controls.Clear();
-                    double strVideoRatingAverage = Convert.ToDouble(objmfsVideoRatingController.GetmfsVideoRatingAverage(objmfsVideoRatingEntity));
-                    double the_floor = System.Math.Floor(Convert.ToDouble(strVideoRatingAverage));
+                    double videoRatingAverage = objmfsVideoRatingController.GetmfsVideoRatingAverage(objmfsVideoRatingEntity);
+                    double the_floor = System.Math.Floor(videoRatingAverage);
                     Image img;
                     for (int i = 0; i < Convert.ToInt32(the_floor); i++)
                     {
@@ -343,7 +343,7 @@ namespace DotNetNuke.Modules.eldaRen
                     double the_difference;
                     if (the_floor != 5.0)
                     {
-                        the_difference = Math.Round(Convert.ToDouble(strVideoRatingAverage) - the_floor, 1);
+                        the_difference = Math.Round(videoRatingAverage - the_floor, 1);
                         if (the_difference >= 0 && the_difference <= 0.2)
                         {
                             img = new Image();
@@ -392,7 +392,7 @@ namespace DotNetNuke.Modules.eldaRen
         /// </summary>        
         private bool UserHasPermissionToRate()
         {
-            string vRoles = Convert.ToString(Settings["rolesToRate"]).ToString();
+            string vRoles = Convert.ToString(Settings["rolesToRate"]);
             if (vRoles == string.Empty)
             {
                 return false;
@@ -431,7 +431,7 @@ namespace DotNetNuke.Modules.eldaRen
         /// </summary>        
         private bool UserHasPermissionToViewRate()
         {
-            string vRoles = Convert.ToString(Settings["rolesToViewRate"]).ToString();
+            string vRoles = Convert.ToString(Settings["rolesToViewRate"]);
             if (vRoles == string.Empty)
             {
                 return false;
@@ -497,7 +497,7 @@ namespace DotNetNuke.Modules.eldaRen
         /// </summary>        
         private bool UserHasPermissionToComment()
         {
-            string vRoles = Convert.ToString(Settings["rolesToAddComments"]).ToString();
+            string vRoles = Convert.ToString(Settings["rolesToAddComments"]);
             if (vRoles == string.Empty)
             {
                 return false;
@@ -535,7 +535,7 @@ namespace DotNetNuke.Modules.eldaRen
         /// </summary>        
         private bool UserHasPermissionToViewComment()
         {
-            string vRoles = Convert.ToString(Settings["rolesToViewComments"]).ToString();
+            string vRoles = Convert.ToString(Settings["rolesToViewComments"]);
             if (vRoles == string.Empty)
             {
                 return false;

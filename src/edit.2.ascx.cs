@@ -55,12 +55,12 @@ namespace DotNetNuke.Modules.eldaRen
 
                         RoleInfo objRoleInfo = new RoleInfo();
                         objRoleInfo.RoleName = "All Users";
-                        objRoleInfo.RoleID = int.Parse("-1");
+                        objRoleInfo.RoleID = -1;
                         arrRoles.Add(objRoleInfo);
 
                         objRoleInfo = new RoleInfo();
                         objRoleInfo.RoleName = "Unauthenticated Users";
-                        objRoleInfo.RoleID = int.Parse("-3");
+                        objRoleInfo.RoleID = -3;
                         arrRoles.Add(objRoleInfo);
 
                         chkAddRolesList.DataSource = arrRoles;

@@ -135,10 +135,10 @@ namespace DotNetNuke.Modules.eldaRen
                     DotNetNuke.Services.FileSystem.FileInfo objFile = new DotNetNuke.Services.FileSystem.FileInfo();
 
                     //Standard Version
-                    objMod.UpdateModuleSetting(ModuleId, "videoSource", txtVideoSource.Url.ToString());
+                    objMod.UpdateModuleSetting(ModuleId, "videoSource", txtVideoSource.Url);
                     if (txtVideoSource.Url.Contains("http://") || txtVideoSource.Url.Contains("https://"))
                     {
-                        objMod.UpdateModuleSetting(ModuleId, "videoSourceView", txtVideoSource.Url.ToString());
+                        objMod.UpdateModuleSetting(ModuleId, "videoSourceView", txtVideoSource.Url);
                     }
                     else if (txtVideoSource.Url.Contains("FileID="))
                     {
@@ -149,10 +149,10 @@ namespace DotNetNuke.Modules.eldaRen
                         objMod.UpdateModuleSetting(ModuleId, "videoSourceView", fileLoc);
                     }
                     //HD Video
-                    objMod.UpdateModuleSetting(ModuleId, "hdVideoSource", txtHDVideoSource.Url.ToString());
+                    objMod.UpdateModuleSetting(ModuleId, "hdVideoSource", txtHDVideoSource.Url);
                     if (txtHDVideoSource.Url.Contains("http://") || txtHDVideoSource.Url.Contains("https://"))
                     {
-                        objMod.UpdateModuleSetting(ModuleId, "hdVideoSourceView", txtHDVideoSource.Url.ToString());
+                        objMod.UpdateModuleSetting(ModuleId, "hdVideoSourceView", txtHDVideoSource.Url);
                     }
                     else if (txtHDVideoSource.Url.Contains("FileID="))
                     {
@@ -167,10 +167,10 @@ namespace DotNetNuke.Modules.eldaRen
                     else
                         objMod.UpdateModuleSetting(ModuleId, "hdFlag", "OFF");
                     //Thumbnail
-                    objMod.UpdateModuleSetting(ModuleId, "thumbnail", txtThumbnail.Url.ToString());
+                    objMod.UpdateModuleSetting(ModuleId, "thumbnail", txtThumbnail.Url);
                     if (txtThumbnail.Url.Contains("http://") || txtThumbnail.Url.Contains("https://"))
                     {
-                        objMod.UpdateModuleSetting(ModuleId, "thumbnailView", txtThumbnail.Url.ToString());
+                        objMod.UpdateModuleSetting(ModuleId, "thumbnailView", txtThumbnail.Url);
                     }
                     else if (txtThumbnail.Url.Contains("FileID="))
                     {
@@ -181,21 +181,21 @@ namespace DotNetNuke.Modules.eldaRen
                         objMod.UpdateModuleSetting(ModuleId, "thumbnailView", fileLoc);
                     }
 
-                    objMod.UpdateModuleSetting(ModuleId, "videoName", txtVideoName.Text.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "videoDesc", txtVideoDesc.Text.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "height", txtHeight.Text.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "width", txtWidth.Text.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "autoStart", cboAutoStart.SelectedValue.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "repeat", cboRepeat.SelectedValue.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "buffering", cboBuffering.SelectedValue.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "streaming", cboStreaming.SelectedValue.ToString());
+                    objMod.UpdateModuleSetting(ModuleId, "videoName", txtVideoName.Text);
+                    objMod.UpdateModuleSetting(ModuleId, "videoDesc", txtVideoDesc.Text);
+                    objMod.UpdateModuleSetting(ModuleId, "height", txtHeight.Text);
+                    objMod.UpdateModuleSetting(ModuleId, "width", txtWidth.Text);
+                    objMod.UpdateModuleSetting(ModuleId, "autoStart", cboAutoStart.SelectedValue);
+                    objMod.UpdateModuleSetting(ModuleId, "repeat", cboRepeat.SelectedValue);
+                    objMod.UpdateModuleSetting(ModuleId, "buffering", cboBuffering.SelectedValue);
+                    objMod.UpdateModuleSetting(ModuleId, "streaming", cboStreaming.SelectedValue);
                     objMod.UpdateModuleSetting(ModuleId, "autoThumbnail", chkAutoThumbnail.Checked.ToString());
                     objMod.UpdateModuleSetting(ModuleId, "selectHd", chkSelHd.Checked.ToString());
                     objMod.UpdateModuleSetting(ModuleId, "modDataTime", DateTime.Now.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "tag", txtTags.Text.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "mute", cboMute.SelectedValue.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "fullScreen", cboFullScreen.SelectedValue.ToString());
-                    objMod.UpdateModuleSetting(ModuleId, "autoHide", cboAutoHide.SelectedValue.ToString());
+                    objMod.UpdateModuleSetting(ModuleId, "tag", txtTags.Text);
+                    objMod.UpdateModuleSetting(ModuleId, "mute", cboMute.SelectedValue);
+                    objMod.UpdateModuleSetting(ModuleId, "fullScreen", cboFullScreen.SelectedValue);
+                    objMod.UpdateModuleSetting(ModuleId, "autoHide", cboAutoHide.SelectedValue);
 
                     Response.Redirect(Globals.NavigateURL(TabId));
                 }
@@ -270,12 +270,12 @@ namespace DotNetNuke.Modules.eldaRen
 
         protected void btnUpload_Click(object sender, EventArgs e)
         {
-            if (txtFileUpload.FileName.ToString() != string.Empty)
+            if (txtFileUpload.FileName != string.Empty)
             {
-                string uploadExtension = System.IO.Path.GetExtension(System.IO.Path.GetFileName(txtFileUpload.FileName.ToString()));
+                string uploadExtension = System.IO.Path.GetExtension(System.IO.Path.GetFileName(txtFileUpload.FileName));
                 if (string.Equals(uploadExtension, ".flv", StringComparison.OrdinalIgnoreCase) || string.Equals(uploadExtension, ".swf", StringComparison.OrdinalIgnoreCase))
                 {
-                    string tmp_Name = System.IO.Path.GetFileName(txtFileUpload.FileName.ToString());
+                    string tmp_Name = System.IO.Path.GetFileName(txtFileUpload.FileName);
                     string fileSourcePath = Server.MapPath(PortalSettings.HomeDirectory + tmp_Name);
                     int fileLastPos;
                     string destName = "";
@@ -299,7 +299,7 @@ namespace DotNetNuke.Modules.eldaRen
                     ulError.InnerHtml = "<li>Please upload a video file.</li>";
                     return;
                 }
-                else if (!ReturnVideo(txtFileUpload.FileName.ToString()))
+                else if (!ReturnVideo(txtFileUpload.FileName))
                 {
                     ulError.InnerHtml = "<li>The video could not be saved.</li>";
                     return;
@@ -314,7 +314,6 @@ namespace DotNetNuke.Modules.eldaRen
         private bool ReturnVideo(string fileName)
         {
             int tmp = 0;
-            string rootPath = Request.PhysicalApplicationPath;
 
             string sourcePath1 = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/");
             string destPath1 = Server.MapPath(PortalSettings.HomeDirectory);
@@ -376,7 +375,6 @@ namespace DotNetNuke.Modules.eldaRen
 
         private void ConvertNow(string cmd)
         {
-            string rootPath = Request.PhysicalApplicationPath;
             string exePath;
 
             exePath = Server.MapPath(this.TemplateSourceDirectory + "/" + "ffmpeg.exe");
@@ -397,7 +395,6 @@ namespace DotNetNuke.Modules.eldaRen
 
         private void ConvertStreamNow(string cmd)
         {
-            string rootPath = Request.PhysicalApplicationPath;
             string exePath;
 
             exePath = Server.MapPath(this.TemplateSourceDirectory + "/" + "flvtool2.exe");

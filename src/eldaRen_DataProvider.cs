@@ -239,15 +239,11 @@ namespace DotNetNuke.Modules.eldaRen
             /// <returns></returns>
             public override DataTable GetmfsAllVideoComments(int ModuleID, string VideoName)
         {
-            DataTable commentTable;
-
             DataSet ds = SqlHelper.ExecuteDataset(ConnectionString, GetFullyQualifiedName(VideoGetComments), new object[] { ModuleID, VideoName });
 
             // Assumes the procedure returns at least one result set; Tables[0] throws
             // IndexOutOfRangeException if it returns none, while an empty table means no comments.
-            commentTable = ds.Tables[0];
-            
-            return commentTable;
+            return ds.Tables[0];
 
         }
 

@@ -83,9 +83,7 @@ namespace DotNetNuke.Modules.eldaRen.Controller
         /// <returns></returns>
         public double GetmfsVideoRatingAverage(zalnebexVideoRating_Entity objmfsVideoRating)
         {
-            // The provider already rounds to one decimal and returns 0 for a negative value, so
-            // this conversion only widens the type.
-            return Convert.ToDouble(eldaRen_DataProvider.Instance().GetmfsVideoRatingAverage(objmfsVideoRating.ModuleId,objmfsVideoRating.VideoName));            
+            return eldaRen_DataProvider.Instance().GetmfsVideoRatingAverage(objmfsVideoRating.ModuleId,objmfsVideoRating.VideoName);
         }
 
         /// <summary>
@@ -95,7 +93,7 @@ namespace DotNetNuke.Modules.eldaRen.Controller
         /// <returns></returns>
         public int GetmfsVideoRatingVotes(zalnebexVideoRating_Entity objmfsVideoRating)
         {
-            return Convert.ToInt32(eldaRen_DataProvider.Instance().GetmfsVideoRatingVotes(objmfsVideoRating.ModuleId,objmfsVideoRating.VideoName));
+            return eldaRen_DataProvider.Instance().GetmfsVideoRatingVotes(objmfsVideoRating.ModuleId,objmfsVideoRating.VideoName);
         }
 
         /// <summary>
@@ -150,8 +148,6 @@ namespace DotNetNuke.Modules.eldaRen.Controller
             // The indexer creates this instance without a module: hand it the one being indexed, so
             // Settings and ModuleId below are that module's.
             ModuleConfiguration = ModInfo;
-
-            eldaRen_Controller objeldaRenController = new eldaRen_Controller();
 
             // Convert.ToDateTime gives DateTime.MinValue when the setting is missing, and throws
             // FormatException when the stored text is not a date.
