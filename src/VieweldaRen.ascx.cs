@@ -148,9 +148,9 @@ namespace DotNetNuke.Modules.eldaRen
             }
             Entity.zalnebexVideoComments_Entity objmfsVideoCommentsEntity = new Entity.zalnebexVideoComments_Entity();
             Controller.eldaRen_Controller objmfsVideoCommentsController = new Controller.eldaRen_Controller();
-            int intIndex = 0;
-            int.TryParse(grdComments.DataKeys[e.RowIndex].Values[0].ToString(),out intIndex);
-            objmfsVideoCommentsEntity.ID = intIndex;
+            int commentId = 0;
+            int.TryParse(grdComments.DataKeys[e.RowIndex].Values[0].ToString(),out commentId);
+            objmfsVideoCommentsEntity.ID = commentId;
             objmfsVideoCommentsEntity.ModuleId = ModuleId;
             objmfsVideoCommentsController.DeleteVideoComments(objmfsVideoCommentsEntity);
             DisplayComments();

@@ -93,11 +93,11 @@ namespace DotNetNuke.Modules.eldaRen
                         //Compartative select--end
 
                         //Roles on comment view
-                        string ss = Convert.ToString(Settings["rolesToViewComments"]);
-                        ss = ss + "0";
-                        if (ss != null)
+                        string viewRolesToBeSelected = Convert.ToString(Settings["rolesToViewComments"]);
+                        viewRolesToBeSelected = viewRolesToBeSelected + "0";
+                        if (viewRolesToBeSelected != null)
                         {
-                            arrRolesSelect = ss.Split(';');
+                            arrRolesSelect = viewRolesToBeSelected.Split(';');
                             matchValue = string.Empty;
                             foreach (ListItem itemTmp in chkViewRolesList.Items)
                             {

@@ -94,11 +94,11 @@ namespace DotNetNuke.Modules.eldaRen
                         //Roles on rate view
                         chkViewRolesList.DataSource = arrRoles;
                         chkViewRolesList.DataBind();
-                        string ss = Convert.ToString(Settings["rolesToViewRate"]);
-                        ss = ss + "0";
-                        if (ss != null)
+                        string viewRolesToBeSelected = Convert.ToString(Settings["rolesToViewRate"]);
+                        viewRolesToBeSelected = viewRolesToBeSelected + "0";
+                        if (viewRolesToBeSelected != null)
                         {
-                            arrRolesSelect = ss.Split(';');
+                            arrRolesSelect = viewRolesToBeSelected.Split(';');
                             matchValue = string.Empty;
                             foreach (ListItem itemTmp in chkViewRolesList.Items)
                             {

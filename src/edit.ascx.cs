@@ -279,15 +279,15 @@ namespace DotNetNuke.Modules.eldaRen
                     string fileSourcePath = Server.MapPath(PortalSettings.HomeDirectory + tmp_Name);
                     int fileLastPos;
                     string destName = "";
-                    string destName2 = "";
+                    string extension = "";
                     int x = 0;
                     while (File.Exists(fileSourcePath))
                     {
                         x++;
                         fileLastPos = tmp_Name.LastIndexOf(".");
                         destName = tmp_Name.Substring(0, fileLastPos);
-                        destName2 = tmp_Name.Substring(fileLastPos + 1);
-                        tmp_Name = destName + x + "." + destName2;
+                        extension = tmp_Name.Substring(fileLastPos + 1);
+                        tmp_Name = destName + x + "." + extension;
                         fileSourcePath = Server.MapPath(PortalSettings.HomeDirectory + tmp_Name);
                     }
 
@@ -315,8 +315,8 @@ namespace DotNetNuke.Modules.eldaRen
         {
             int tmp = 0;
 
-            string sourcePath1 = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/");
-            string destPath1 = Server.MapPath(PortalSettings.HomeDirectory);
+            string sourcePath = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/");
+            string destPath = Server.MapPath(PortalSettings.HomeDirectory);
             string fileSourcePath = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/" + fileName);
             string fileDestPath = Server.MapPath(PortalSettings.HomeDirectory + fileName.Remove(fileName.LastIndexOf(".")) + ".flv");
 
@@ -325,15 +325,15 @@ namespace DotNetNuke.Modules.eldaRen
                 tmp++;
                 int fileLastPos = fileName.LastIndexOf(".");
                 string destName = fileName.Substring(0, fileLastPos);
-                string destName2 = fileName.Substring(fileLastPos + 1);
-                fileName = destName + tmp + "." + destName2;
+                string extension = fileName.Substring(fileLastPos + 1);
+                fileName = destName + tmp + "." + extension;
                 fileSourcePath = Server.MapPath(this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/"+ fileName);
                 fileDestPath = Server.MapPath(PortalSettings.HomeDirectory + fileName.Remove(fileName.LastIndexOf(".")) + ".flv");
             }
 
             // Delete all the files in the original Video folder before uploading new file.
-            string[] f1 = System.IO.Directory.GetFiles(sourcePath1, "*.*");
-            foreach (string file in f1)
+            string[] originalFiles = System.IO.Directory.GetFiles(sourcePath, "*.*");
+            foreach (string file in originalFiles)
             {
                 if (System.IO.File.Exists(file))
                 {
@@ -356,18 +356,18 @@ namespace DotNetNuke.Modules.eldaRen
             }
 
             //Convert the video to an flv
-            string path2 = this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/" + fileName;
+            string savedPath = this.TemplateSourceDirectory + "/" + "OriginalVideo" + "/" + fileName;
             int savedBytes = txtFileUpload.PostedFile.ContentLength;
-            System.IO.FileInfo fi = new System.IO.FileInfo(Server.MapPath(path2));
+            System.IO.FileInfo fi = new System.IO.FileInfo(Server.MapPath(savedPath));
             while (!fi.Exists) { }
             long actualBytes = fi.Length;
             while (savedBytes != actualBytes) { 
             }
 
-            string arguments = " -i " + "\"" + sourcePath1 + "\\" + fileName + "\"" + " " + "\"" + destPath1 + "\\" + fileName.Remove(fileName.LastIndexOf(".")) + ".flv" + "\"";
+            string arguments = " -i " + "\"" + sourcePath + "\\" + fileName + "\"" + " " + "\"" + destPath + "\\" + fileName.Remove(fileName.LastIndexOf(".")) + ".flv" + "\"";
             ConvertNow(arguments);
 
-            string arguments2 = " -U " + "\"" + destPath1 + "\\" + fileName.Remove(fileName.LastIndexOf(".")) + ".flv" + "\"";
+            string arguments2 = " -U " + "\"" + destPath + "\\" + fileName.Remove(fileName.LastIndexOf(".")) + ".flv" + "\"";
             ConvertStreamNow(arguments2);
 
             return true;
