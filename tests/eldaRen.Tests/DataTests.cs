@@ -5,7 +5,7 @@ using Xunit;
 
 namespace DotNetNuke.Modules.eldaRen.Tests
 {
-    // J15 and the data calls of J2-J6 and J13, through the controller as the controls call it, against MariaDB.
+    // The data provider and the rating and comment calls, through the controller as the controls call it, against MariaDB.
     public class DataTests
     {
         private readonly eldaRen_Controller controller = new eldaRen_Controller();

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace DotNetNuke.Modules.eldaRen.Tests
 {
-    // J14 through the host's path: the business controller that the manifest names, called with the module.
+    // The site search through the host's path: the business controller that the manifest names, called with the module.
     [Collection("site")]
     public class SearchTests
     {

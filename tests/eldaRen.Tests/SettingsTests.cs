@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DotNetNuke.Modules.eldaRen.Tests
 {
-    // J8-J13 through the example site, as an administrator.
+    // The three settings screens through the example site, as an administrator.
     [Collection("site")]
     public class SettingsTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace DotNetNuke.Modules.eldaRen.Tests
 {
-    // J1-J7 through the example site, as anonymous, a registered user and an administrator.
+    // The view through the example site, as anonymous, a registered user and an administrator.
     [Collection("site")]
     public class ViewTests
     {
